@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Episode : MonoBehaviour {
+	public UILabel episodeLable;
+	public UILabel episodeSelectLable;
+	public UILabel customMissionsLable;
+	public UILabel getFreeGoldLable;
+
+	/// <summary>
+	/// Refreshes labels every frame to follow the current text table.
+	/// </summary>
+	void LateUpdate () {
+		episodeLable.text			= TableMgr.Text_UIGetText(10);
+		episodeSelectLable.text		= TableMgr.Text_UIGetText(11);
+		customMissionsLable.text	= TableMgr.Text_UIGetText(22);
+		getFreeGoldLable.text		= TableMgr.Text_UIGetText(17);
+	}
+}
