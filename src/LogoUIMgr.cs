@@ -424,7 +424,16 @@ public class LogoUIMgr : MonoBehaviour
             case LOGO_TYPE.AppVersionCheck:
                 if (Constant.STATUS_SUCCESS == callBackCustomCodeResponseAppVersionCheck.getAttErrorCode())
                 {
-                    
+                    // The latest version goes on to the main menu through the loading scene; an
+                    // older one asks for the update with popup 18. CNT then does nothing more.
+                    if (callBackCustomCodeResponseAppVersionCheck.latestVersion == cons.APP_VERSION)
+                    {
+                        LoadingMgr.sceneName = LoadingMgr.SCENE_MENU;
+                        Application.LoadLevel("LoadingUIScene");
+                    }
+                    else
+                        CreatePopup(18);
+                    type = LOGO_TYPE.CNT;
                 }
                 break;
 
