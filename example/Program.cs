@@ -26,7 +26,7 @@ public static class Program
             {
                 Engine.Frame();
                 string screen = Scenes.Screen();
-                if (screen != shown)
+                if (screen != shown && screen != "")
                     Console.Write("--- frame " + Time.frameCount + ", " + Application.loadedLevelName + "\n" + screen);
                 shown = screen;
             }
