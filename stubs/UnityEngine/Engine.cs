@@ -29,6 +29,7 @@ namespace UnityEngine
             routines.Clear();
             Time.timeScale = 1;
             Application.quit = false;
+            Application.openedURL = null;
         }
 
         internal static void Load(string scene, bool additive)

@@ -21,7 +21,6 @@ public abstract class GameTest
         App42Cloud.latestAppVersion = "1.0.0";
         PlayerPrefs.DeleteAll();
         Debug.isDebugBuild = false;
-        Application.openedURL = null;
         GoogleIAB.paid = false;
         PlayGamesPlatform.playerId = "g" + Guid.NewGuid().ToString("N");
         Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
