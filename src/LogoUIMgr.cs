@@ -357,6 +357,12 @@ public class LogoUIMgr : MonoBehaviour
                 }
                 else if (Constant.STATUS_WATEING == callBackCreate.getAttErrorCode())
                 { }
+                else
+                {
+                    // Any other error stops the sign-in with the network error popup, whose OK quits.
+                    CreatePopup(19);
+                    type = LOGO_TYPE.CNT;
+                }
                 if (Debug.isDebugBuild)
                 {
                     Debug.Log(callBackCreate.getAttErrorCode());
@@ -374,6 +380,11 @@ public class LogoUIMgr : MonoBehaviour
                 }
                 else if (Constant.STATUS_WATEING == callBackInsert.getAttErrorCode())
                 { }
+                else
+                {
+                    CreatePopup(19);
+                    type = LOGO_TYPE.CNT;
+                }
                 if (Debug.isDebugBuild)
                 {
                     Debug.Log(callBackInsert.getAttErrorCode());
@@ -415,6 +426,11 @@ public class LogoUIMgr : MonoBehaviour
                     storageService.InsertJSONDocument(cons.dbName, cons.USER_COLLECTION, cons.GetUserStr(), callBackInsert = new StorageResponseInsert());
                     type = LOGO_TYPE.Insert;
                 }
+                else
+                {
+                    CreatePopup(19);
+                    type = LOGO_TYPE.CNT;
+                }
                 if (Debug.isDebugBuild)
                 {
                     Debug.Log(callBackFindDocumentByKeyValue.getAttErrorCode());
@@ -433,6 +449,11 @@ public class LogoUIMgr : MonoBehaviour
                     }
                     else
                         CreatePopup(18);
+                    type = LOGO_TYPE.CNT;
+                }
+                else if (Constant.STATUS_WATEING != callBackCustomCodeResponseAppVersionCheck.getAttErrorCode())
+                {
+                    CreatePopup(19);
                     type = LOGO_TYPE.CNT;
                 }
                 break;

@@ -71,4 +71,21 @@ public class SignInTests : GameTest
         Assert.Equal(ok ? cons.playGoogleURL : null, Application.openedURL);
         Assert.Equal(!ok, Application.isQuitRequested);
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void RefusedCreateOrStoreStopsAtTheNetworkErrorPopupWhoseOkQuits(bool otherPassword)
+    {
+        if (otherPassword)
+            new UserService().CreateUser(PlayGamesPlatform.playerId, "another password", "e", new UserResponseCreate());
+        else
+            cons.isUserDataUpdate = true;
+        StartAtLogo(300);
+        Assert.Equal("Logo", Application.loadedLevelName);
+        Assert.Single(All<Popup>());
+        Assert.Equal("Network error. The game will close.", PopupText());
+        Scenes.Find<Popup>().PopupOK();
+        Assert.True(Application.isQuitRequested);
+    }
 }
