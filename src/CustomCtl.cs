@@ -52,14 +52,13 @@ public class CustomCtl : MonoBehaviour {
 				}
 			}
 			
-			// Rows are created only on the first build; later builds reuse objs by index, so they
-			// assume no more missions than existing rows.
-			bool newCheck = objs.Count == 0 ? true : false;
+			// Rows are created as the missions need them; later builds reuse objs by index and hide
+			// the rows beyond this group's missions.
 			
 			//첫 실행일 경우
 			for( int i = 0; i < idxs.Count; i++ ){
 				
-				if( newCheck ){
+				if( i >= objs.Count ){
 					//다음 오브젝트 추가
 					if(i % 2 == 0){
 						objs.Add( Instantiate(mission_01, Vector3.zero, Quaternion.identity ) as GameObject );
@@ -78,6 +77,7 @@ public class CustomCtl : MonoBehaviour {
 					}
 				}
 				
+				objs[i].SetActive( true );
 				
 				//미션 인덱스 세팅
 				CustomOnClick co = objs[i].GetComponent<CustomOnClick> ();
@@ -91,6 +91,7 @@ public class CustomCtl : MonoBehaviour {
 					Debug.Log("CUSTOM IDX : " + idxs[i]);
 				}
 			}
+			for( int i = idxs.Count; i < objs.Count; i++ )objs[i].SetActive( false );
 			
 			title.text		 = TableMgr.Text_UIGetText(95);
 			level.text		 = TableMgr.Text_UIGetText(96);

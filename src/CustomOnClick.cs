@@ -106,7 +106,7 @@ public class CustomOnClick : MonoBehaviour {
 		}
 
 		// Polls the App42 callback each frame; on success it closes the wait popup and acts on the
-		// saved popup state.
+		// saved popup state, on failure it closes the wait popup and gives the fee back.
 		if(callBackInsert != null)
 		{
 			if(Constant.STATUS_SUCCESS == callBackInsert.getAttErrorCode())
@@ -130,6 +130,13 @@ public class CustomOnClick : MonoBehaviour {
 			else if(Constant.STATUS_WATEING == callBackInsert.getAttErrorCode())
 			{
 				
+			}
+			else
+			{
+				Destroy ((GameObject)TagMgr.MainUIMgr.waitPopup.Pop ());
+				callBackInsert = null;
+				Constant.Instance.UpdateUser(Constant.Instance.userBP, Constant.Instance.userM + accessFee_M, Constant.Instance.userGold);
+				WaitPopup.state = WaitPopup.STATE.None;
 			}
 			
 		}

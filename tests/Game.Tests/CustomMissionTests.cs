@@ -1,3 +1,4 @@
+using com.shephertz.app42.paas.sdk.csharp;
 using System.Linq;
 using SimpleJSON;
 using UnityEngine;
@@ -64,6 +65,32 @@ public class CustomMissionTests : GameTest
         Assert.Equal("Not enough money.", PopupText());
         Assert.Equal(500, cons.userM);
         Assert.Equal(stored, Document());
+        Assert.Equal("MainUIScene", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ChangingGroupBuildsARowForEachMissionAndHidesTheRest()
+    {
+        OpenCustomMissions(0);
+        TableMgr.mission = TableMgr.mission.Append(TableMgr.mission[TableMgr.mission.Length - 1]).ToArray();
+        TagMgr.MainPivot.airplane.index = 1;
+        TagMgr.CustomCtl.Init();
+        Assert.Equal(4, All<CustomOnClick>().Count(r => r.gameObject.activeSelf));
+        TagMgr.MainPivot.airplane.index = 0;
+        TagMgr.CustomCtl.Init();
+        Assert.Equal(3, All<CustomOnClick>().Count(r => r.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void FailedCloudWriteGivesTheFeeBackAndStaysInTheMenu()
+    {
+        CustomOnClick row = OpenCustomMissions(0)[0];
+        App42Cloud.documents.Clear();
+        row.MissionStart();
+        Frames(3);
+        Assert.Equal(AssemblyCSharp.Constant.NEW_USER_M, cons.userM);
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
+        Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
         Assert.Equal("MainUIScene", Application.loadedLevelName);
     }
 }
