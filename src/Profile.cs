@@ -44,6 +44,7 @@ public class Profile : MonoBehaviour {
     UploadResponse callBackUpload;
     UploadResponse callBackRemove;
     UploadResponse callBackGetfile;
+    string oldNick;
 
     /// <summary>
     /// Registers itself as TagMgr.Profile. The input and its label are looked up once here, and the
@@ -145,6 +146,11 @@ public class Profile : MonoBehaviour {
             }
             else
             {
+                // The server kept the old nick, so the local one goes back to it.
+                DestroyObject(TagMgr.MainUIMgr.waitPopup.Pop() as GameObject);
+                callBackInsert = null;
+                Constant.Instance.UpdateUserNick(oldNick);
+                WaitPopup.state = WaitPopup.STATE.None;
             }
         }
         // Success and failure of the remove step both go on to upload the save file for userName,
@@ -234,7 +240,7 @@ public class Profile : MonoBehaviour {
     /// <summary>
     /// Waits a frame at a time until the download completes. The bytes are put into
     /// TableMgr.saveData before LoadForDecrypt and SaveForEncrypt run, the same sequence as
-    /// OnSavedGameDataRead.
+    /// OnSavedGameDataRead; a failed download ends as a failed read does and leaves the save.
     /// </summary>
     IEnumerator DownLoadFile(string url)
     {
@@ -242,6 +248,11 @@ public class Profile : MonoBehaviour {
         while (!www.isDone)
         {
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            OnSavedGameDataRead(SavedGameRequestStatus.InternalError, null);
+            yield break;
         }
         TableMgr.saveData = null;
         TableMgr.saveData = www.bytes;
@@ -314,8 +325,8 @@ public class Profile : MonoBehaviour {
     }
     /// <summary>
     /// Text that is empty after trimming is ignored and the panel stays open. The local nick is
-    /// updated first so GetUserStr sends the new name. The reply is handled in LateUpdate under
-    /// state Profile.
+    /// updated first so GetUserStr sends the new name, and put back if the server refuses it. The
+    /// reply is handled in LateUpdate under state Profile.
     /// </summary>
     public void UpdateNicknameToServer()
     {
@@ -327,6 +338,7 @@ public class Profile : MonoBehaviour {
             
             TagMgr.MainUIMgr.CreateWaitPopup();
             WaitPopup.state = WaitPopup.STATE.Profile;
+            oldNick = Constant.Instance.userNick;
             Constant.Instance.UpdateUserNick(textInput.text);
             storageService = sp.BuildStorageService();
             storageService.UpdateDocumentByKeyValue(Constant.Instance.dbName, Constant.Instance.USER_COLLECTION, Constant.Instance.userNameKey, Constant.Instance.userName, Constant.Instance.GetUserStr(), callBackInsert = new StorageResponseInsert());
@@ -365,6 +377,8 @@ public class Profile : MonoBehaviour {
         }
         else
         {
+            DestroyObject(TagMgr.MainUIMgr.waitPopup.Pop() as GameObject);
+            WaitPopup.state = WaitPopup.STATE.None;
         }
     }
 
@@ -405,10 +419,16 @@ public class Profile : MonoBehaviour {
             LoadGameData);
     }
     /// <summary>
-    /// Reads the opened save's bytes; the result is handled in OnSavedGameDataRead.
+    /// Reads the opened save's bytes; the result, or a failed open, is handled in
+    /// OnSavedGameDataRead.
     /// </summary>
     private void LoadGameData(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
+        if (status != SavedGameRequestStatus.Success)
+        {
+            OnSavedGameDataRead(status, null);
+            return;
+        }
         ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 
         savedGameClient.ReadBinaryData(game, OnSavedGameDataRead);

@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games sign-in service and its plugin: sign-in answers with the
 // stand-in's player; scores, achievement progress and the boards shown are kept for the signed-in
-// player; saved games are kept per player in memory.
+// player; saved games are kept per player in memory, and open only for a signed-in player.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,7 +44,7 @@ namespace GooglePlayGames
         public string GetUserId() { return playerId; }
         public string GetUserDisplayName() { return playerName; }
 
-        public ISavedGameClient SavedGame { get { return new SavedGameClient(playerId); } }
+        public ISavedGameClient SavedGame { get { return new SavedGameClient(signedIn ? playerId : null); } }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
@@ -127,17 +127,22 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
         /// <summary>Each player's saved games: file name to data.</summary>
         static Dictionary<string, Dictionary<string, byte[]>> games = new Dictionary<string, Dictionary<string, byte[]>>();
+        /// <summary>Null when no player is signed in.</summary>
         readonly Dictionary<string, byte[]> mine;
 
         public SavedGameClient(string player)
         {
+            if (player == null) return;
             if (!games.ContainsKey(player)) games[player] = new Dictionary<string, byte[]>();
             mine = games[player];
         }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            callback(SavedGameRequestStatus.Success, new SavedGameMetadata { Filename = filename });
+            if (mine == null)
+                callback(SavedGameRequestStatus.InternalError, null);
+            else
+                callback(SavedGameRequestStatus.Success, new SavedGameMetadata { Filename = filename });
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)

@@ -129,13 +129,19 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier = "device-" + Environment.MachineName;
     }
 
-    /// <summary>Reads the address that it is given: file:// addresses and local paths.</summary>
+    /// <summary>Reads the address that it is given: file:// addresses and local paths. A failed
+    /// read leaves no bytes and says why in error.</summary>
     public class WWW
     {
-        public byte[] bytes;
+        public byte[] bytes = new byte[0];
+        public string error;
         public bool isDone = true;
 
-        public WWW(string url) { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
+        public WWW(string url)
+        {
+            try { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
+            catch (Exception e) { error = e.Message; }
+        }
     }
 
     public class AddComponentMenu : Attribute

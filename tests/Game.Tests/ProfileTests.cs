@@ -1,3 +1,5 @@
+using GooglePlayGames;
+using com.shephertz.app42.paas.sdk.csharp;
 using System.IO;
 using SimpleJSON;
 using UnityEngine;
@@ -102,5 +104,34 @@ public class ProfileTests : GameTest
         Assert.Equal("There is no backup data.", PopupText());
         Assert.Equal(new byte[] { 4, 0, 0 }, cons.saveData1);
         Assert.Empty(TagMgr.MainUIMgr.waitPopup);
+    }
+
+    [Fact]
+    public void RefusedNicknameIsPutBackAndTheWaitPopupGoes()
+    {
+        OpenProfile();
+        App42Cloud.documents.Clear();
+        profile.ChangeNickName();
+        Input().value = "Ace";
+        profile.UpdateNicknameToServer();
+        Engine.Frame();
+        Assert.Equal(PlayGamesPlatform.playerName, cons.userNick);
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
+        Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
+    }
+
+    [Fact]
+    public void SavedGamesThatFailToOpenCloseTheWaitPopup()
+    {
+        OpenProfile();
+        PlayGamesPlatform.InitializeInstance(null);
+        profile.BackupDataToServer();
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
+        profile.ImportBackupData();
+        Engine.Frame();
+        Assert.Equal("There is no backup data.", PopupText());
+        Assert.Equal(new byte[] { 4, 0, 0 }, cons.saveData1);
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
+        Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
     }
 }
