@@ -35,7 +35,7 @@ public class UIMgrBase : MonoBehaviour
 
 	/// <summary>
 	/// Adds the gold of shop pack StoreCtl.selectidx to the user and saves the user document. The wait
-	/// popup goes when App42 has it.
+	/// popup goes when App42 answers; the paid gold stays with the user either way.
 	/// </summary>
 	public void GetGold()
 	{
@@ -49,7 +49,7 @@ public class UIMgrBase : MonoBehaviour
 
 	void LateUpdate()
 	{
-		if (callBackGold != null && Constant.STATUS_SUCCESS == callBackGold.getAttErrorCode())
+		if (callBackGold != null && Constant.STATUS_WATEING != callBackGold.getAttErrorCode())
 		{
 			callBackGold = null;
 			Destroy((GameObject)waitPopup.Pop());

@@ -1,3 +1,4 @@
+using com.shephertz.app42.paas.sdk.csharp;
 using SimpleJSON;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,19 @@ public class GoldTests : GameTest
         Assert.Equal(1000, JSON.Parse(Document())["userGold"].AsInt);
         Assert.Empty(TagMgr.GameUIMgr.waitPopup);
         Assert.Empty(All<WaitPopup>());
+        Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
+    }
+
+    [Fact]
+    public void FailedGoldSaveKeepsThePaidGoldAndClosesTheWaitPopup()
+    {
+        StartGame();
+        App42Cloud.documents.Clear();
+        GoogleIAB.paid = true;
+        All<GoldOnClick>()[0].gameObject.SendMessage("OnClick");
+        Engine.Frame();
+        Assert.Equal(1000, cons.userGold);
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
         Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
     }
 }
