@@ -158,7 +158,6 @@ public class Popup : MonoBehaviour
     }
     void SetText()
     {
-        IDX state = (IDX)idx;
         text.text = TableMgr.Text_MessageGetText(idx);
     }
     public void SetText(string s)

@@ -123,7 +123,6 @@ public class Profile : MonoBehaviour {
         // running, so it is checked again next frame. Clearing the field makes each result handled
         // once.
         string fileUrl;
-        WaitPopup.STATE statePopUp;
         if (callBackInsert != null)
         {
             if (Constant.STATUS_SUCCESS == callBackInsert.getAttErrorCode())
