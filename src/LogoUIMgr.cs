@@ -259,9 +259,8 @@ public class LogoUIMgr : MonoBehaviour
             case LOGO_TYPE.GOOGLE_PLAY:
                 {
                     // 디버그
-                    bool isDebug = Debug.isDebugBuild;
                     // Debug builds skip the Play Games sign-in and go straight to App42.
-                    if (isDebug)
+                    if (Debug.isDebugBuild)
                     {
                         Authenticate();
                         type = LOGO_TYPE.Authenticate;
@@ -405,7 +404,6 @@ public class LogoUIMgr : MonoBehaviour
                 {
                     // Runs the server custom code named AppVersionCheck with APP_VERSION stored
                     // under APP_VERSION_KEY.
-                    String val = "AppVersionCheck";
                     JSONClass data = new JSONClass();
 
                     data.Add(cons.APP_VERSION_KEY, cons.APP_VERSION);
@@ -414,7 +412,7 @@ public class LogoUIMgr : MonoBehaviour
                     }
 
                     customCodeService = sp.BuildCustomCodeService();
-                    customCodeService.RunJavaCode(val, data, callBackCustomCodeResponseAppVersionCheck = new CustomCodeResponseAppVersionCheck());
+                    customCodeService.RunJavaCode("AppVersionCheck", data, callBackCustomCodeResponseAppVersionCheck = new CustomCodeResponseAppVersionCheck());
                     type = LOGO_TYPE.AppVersionCheck;
                 }
                 else if (Constant.STATUS_WATEING == callBackFindDocumentByKeyValue.getAttErrorCode())
