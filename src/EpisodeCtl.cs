@@ -11,7 +11,7 @@ public class EpisodeCtl : MonoBehaviour {
 
 	//========================================================
 	
-	public static int GetGroupToEniIdx()
+	public static int GetGroupToEpiIdx()
 	{
 		// Group 2 episodes start at table index 3; other groups start at 0.
 		int i = GetGroup ();
@@ -60,7 +60,7 @@ public class EpisodeCtl : MonoBehaviour {
 		{
 			// Only difficulty-0 missions are stored; other difficulties are reached by offset in
 			// CurrentMissionIdx.
-			if(TableMgr.episode[ selectIdx + GetGroupToEniIdx() ].EpiSodeNo == TableMgr.mission[i].EpisodeNo && TableMgr.mission[i].DifficultyLevel == 0)
+			if(TableMgr.episode[ selectIdx + GetGroupToEpiIdx() ].EpiSodeNo == TableMgr.mission[i].EpisodeNo && TableMgr.mission[i].DifficultyLevel == 0)
 			{
 				missionIdx[cnt++] = i;
 				if(Debug.isDebugBuild)

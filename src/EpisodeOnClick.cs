@@ -57,7 +57,7 @@ public class EpisodeOnClick : MonoBehaviour {
 		}
 
 		//이름
-		int eptIdx = EpisodeCtl.GetGroupToEniIdx() + epIndex;
+		int eptIdx = EpisodeCtl.GetGroupToEpiIdx() + epIndex;
 
 		LabelName.text = TableMgr.EpisodeGetText(eptIdx);
 	}
