@@ -39,8 +39,8 @@ namespace AssemblyCSharp
 		public bool IsAccountLocked;
 
 		// Episode states of each fighter group, kept in the save: 0 locked, 1 to 3 medals, 4 open.
-		public byte[] saveData1 = new byte[3];
-		public byte[] saveData2 = new byte[3];
+		public byte[] saveData1 = new byte[TableMgr.EPISODE_CNT];
+		public byte[] saveData2 = new byte[TableMgr.EPISODE_CNT];
 
 		public static int NEW_USER_M = 5000;
 
